@@ -1,0 +1,125 @@
+using System;
+using System.Globalization;
+using Microsoft.VisualBasic;
+using Microsoft.VisualBasic.CompilerServices;
+namespace EnsambladoTag
+{
+	public class Folio
+	{
+		private long _folio;
+
+		public string vId;
+
+		private Random _random;
+
+		public Folio()
+		{
+			vId = "";
+		}
+
+		public long NumeroFolio
+		{
+			get
+			{
+				return _folio;
+			}
+			set
+			{
+				_folio = value;
+			}
+		}
+
+		protected string DecABin(long peNum, short pePadLeft)
+		{
+			return Convert.ToString(peNum, 2).PadLeft(pePadLeft, '0');
+		}
+
+		protected long BinADec(string peBin)
+		{
+			return Convert.ToInt64(peBin, 2);
+		}
+
+		protected int Aleatorio()
+		{
+			if (_random == null)
+				_random = new Random();
+			return _random.Next(0, 15);
+		}
+
+		public string DesEncriptar(string peLectura)
+		{
+			try
+			{
+				// Characters 3 to 10 hold the eight hex digits after the leading "TK", so the "Z"
+				// of a Folio code falls inside this slice; the checksum is never checked here.
+				string text = Strings.Mid(peLectura, 3, 8);
+				long num = long.Parse(text, NumberStyles.HexNumber);
+				string text2 = Convert.ToString(num, 2).PadLeft(32, '0');
+				_folio = BinADec(text2);
+				return _folio.ToString();
+			}
+			catch (Exception ex)
+			{
+				ProjectData.SetProjectError(ex);
+				string result = string.Empty;
+				ProjectData.ClearProjectError();
+				return result;
+			}
+		}
+
+		public string Encriptar()
+		{
+			string hex;
+			try
+			{
+				string text = string.Empty;
+				if (_folio.ToString().Trim().Length == 0)
+				{
+					return "Folio vació.";
+				}
+				if (_folio.ToString().Trim().Length > 7)
+				{
+					return "Longitud del Folio no válido.";
+				}
+				// A folio of at most seven decimal digits is at most 9999999, which fits in 32
+				// bits, so the binary round trip always gives eight hex digits.
+				text = DecABin(_folio, 32);
+				long num = Convert.ToInt64(text, 2);
+				hex = num.ToString("X").PadLeft(8, '0');
+			}
+			catch (Exception ex)
+			{
+				ProjectData.SetProjectError(ex);
+				string result = "Falla en el cifrado.";
+				ProjectData.ClearProjectError();
+				return result;
+			}
+			vId = "TKZ" + hex;
+			vId += CalcChkSum(vId);
+			return vId;
+		}
+
+		/// <summary>
+		/// XOR of every character code of the text, as two upper-case hex digits; empty text gives
+		/// "00".
+		/// </summary>
+		private string CalcChkSum(string dato)
+		{
+			checked
+			{
+				if (Strings.Len(dato) > 0)
+				{
+					byte b = 0;
+					int num = 1;
+					int num2 = Strings.Len(dato);
+					for (int i = num; i <= num2; i++)
+					{
+						b = (byte)(b ^ Strings.Asc(Strings.Mid(dato, i, 1)));
+					}
+					return Strings.Right("00" + Conversion.Hex(b), 2);
+				}
+				return "00";
+			}
+		}
+	}
+}
