@@ -50,9 +50,9 @@ namespace EnsambladoTag
 		{
 			try
 			{
-				// Characters 3 to 10 hold the eight hex digits after the leading "TK", so the "Z"
-				// of a Folio code falls inside this slice; the checksum is never checked here.
-				string text = Strings.Mid(peLectura, 3, 8);
+				// Characters 4 to 11 hold the eight hex digits after the leading "TKZ"; the checksum
+				// is never checked here.
+				string text = Strings.Mid(peLectura, 4, 8);
 				long num = long.Parse(text, NumberStyles.HexNumber);
 				string text2 = Convert.ToString(num, 2).PadLeft(32, '0');
 				_folio = BinADec(text2);
