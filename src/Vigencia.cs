@@ -154,8 +154,8 @@ namespace EnsambladoTag
 				string parString = Strings.Mid(text5, 1, 5);
 				string parString2 = Strings.Mid(text5, 6, 4);
 				string parString3 = Strings.Mid(text5, 10, 7);
-				// This slice ends at bit 30 while the activation days start at 31, so the first
-				// bit of the activation-day field is read as part of the registration month.
+				// This slice, bits 17 to 30, is the registration month alone; the activation days
+				// start at bit 31.
 				string text6 = Strings.Mid(text5, 17, 14);
 				string text7 = Strings.Mid(text5, 31, 7);
 				string text8 = Strings.Mid(text5, 38, 10);
@@ -241,9 +241,8 @@ namespace EnsambladoTag
 					}
 					// Fourteen bits hold up to 16383; the year-then-month value 2403 fits.
 					string text9 = DecABin(_mesAlta, 14);
-					// Seven bits hold at most 127, so values from 128 to 1000 pass this check but
-					// yield more than 7 bits, which shifts every later field.
-					if (Conversions.ToInteger(_diasActivacion) > 1000)
+					// Seven bits hold at most 127, so any larger value is refused.
+					if (Conversions.ToInteger(_diasActivacion) > 127)
 					{
 						return "El número de dias de activación de vigencia no puede ser mayor a 15";
 					}

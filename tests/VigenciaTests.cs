@@ -35,6 +35,9 @@ namespace EnsambladoTag.Tests
 			Assert.Equal("El año no puede ser mayor al 2099", Nueva(new DateTime(2100, 1, 1), "13:45:09", 14).Encriptar());
 			Assert.Equal("La fecha de alta no es correcto.", Nueva(fecha, "13:45:09", 1001).Encriptar());
 			Assert.Equal("Error en datos genrales proporcionados", Nueva(fecha, "ab:cd:ef", 14).Encriptar());
+			Vigencia dias = Nueva(fecha, "13:45:09", 14);
+			dias.DiasActivacion = 128;
+			Assert.Equal("El número de dias de activación de vigencia no puede ser mayor a 15", dias.Encriptar());
 		}
 
 		[Fact]
@@ -46,6 +49,9 @@ namespace EnsambladoTag.Tests
 			Assert.Equal("2026-12-14", vigencia.DesEncriptar(Codigo, "diaAlta"));
 			Assert.Equal("vigencia: 03/15/2027   13:45:09  Alta: Dia :14 Mes: 12 Año :26\r\n dias para Activación: 30", vigencia.DesEncriptar(Codigo, "cadenaCompleta"));
 			Assert.Equal("", vigencia.DesEncriptar(Codigo, "otro"));
+			Vigencia dias = Nueva(new DateTime(2027, 3, 15), "13:45:09", 14);
+			dias.DiasActivacion = 127;
+			Assert.Equal("127", vigencia.DesEncriptar(dias.Encriptar(), "diasActivacion"));
 			Assert.Equal("", vigencia.DesEncriptar("TKZZZZZZZZZZZZZZZZ00", "fecha"));
 		}
 	}
