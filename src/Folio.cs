@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using Microsoft.VisualBasic;
-using Microsoft.VisualBasic.CompilerServices;
 namespace EnsambladoTag
 {
 	public class Folio
@@ -58,12 +57,9 @@ namespace EnsambladoTag
 				_folio = BinADec(text2);
 				return _folio.ToString();
 			}
-			catch (Exception ex)
+			catch (Exception)
 			{
-				ProjectData.SetProjectError(ex);
-				string result = string.Empty;
-				ProjectData.ClearProjectError();
-				return result;
+				return string.Empty;
 			}
 		}
 
@@ -87,12 +83,9 @@ namespace EnsambladoTag
 				long num = Convert.ToInt64(text, 2);
 				hex = num.ToString("X").PadLeft(8, '0');
 			}
-			catch (Exception ex)
+			catch (Exception)
 			{
-				ProjectData.SetProjectError(ex);
-				string result = "Falla en el cifrado.";
-				ProjectData.ClearProjectError();
-				return result;
+				return "Falla en el cifrado.";
 			}
 			vId = "TKZ" + hex;
 			vId += CalcChkSum(vId);

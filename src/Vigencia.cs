@@ -199,12 +199,9 @@ namespace EnsambladoTag
 					return text9;
 				}
 			}
-			catch (Exception ex)
+			catch (Exception)
 			{
-				ProjectData.SetProjectError(ex);
-				string result = string.Empty;
-				ProjectData.ClearProjectError();
-				return result;
+				return string.Empty;
 			}
 		}
 
@@ -263,12 +260,9 @@ namespace EnsambladoTag
 					text15 = num.ToString("X").PadLeft(8, '0');
 					text16 = num2.ToString("X").PadLeft(8, '0');
 				}
-				catch (Exception ex)
+				catch (Exception)
 				{
-					ProjectData.SetProjectError(ex);
-					string text5 = "Error en datos genrales proporcionados";
-					ProjectData.ClearProjectError();
-					return text5;
+					return "Error en datos genrales proporcionados";
 				}
 			}
 			// Output is "TK", 16 hex digits and a two-digit checksum, 20 characters in all.
