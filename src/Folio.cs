@@ -51,10 +51,10 @@ namespace EnsambladoTag
 			{
 				// Characters 4 to 11 hold the eight hex digits after the leading "TKZ"; the checksum
 				// is never checked here.
-				string text = Strings.Mid(peLectura, 4, 8);
-				long num = long.Parse(text, NumberStyles.HexNumber);
-				string text2 = Convert.ToString(num, 2).PadLeft(32, '0');
-				_folio = BinADec(text2);
+				string hex = Strings.Mid(peLectura, 4, 8);
+				long valor = long.Parse(hex, NumberStyles.HexNumber);
+				string binario = Convert.ToString(valor, 2).PadLeft(32, '0');
+				_folio = BinADec(binario);
 				return _folio.ToString();
 			}
 			catch (Exception)
@@ -68,7 +68,7 @@ namespace EnsambladoTag
 			string hex;
 			try
 			{
-				string text = string.Empty;
+				string binario = string.Empty;
 				if (_folio.ToString().Trim().Length == 0)
 				{
 					return "Folio vació.";
@@ -79,9 +79,9 @@ namespace EnsambladoTag
 				}
 				// A folio of at most seven decimal digits is at most 9999999, which fits in 32
 				// bits, so the binary round trip always gives eight hex digits.
-				text = DecABin(_folio, 32);
-				long num = Convert.ToInt64(text, 2);
-				hex = num.ToString("X").PadLeft(8, '0');
+				binario = DecABin(_folio, 32);
+				long valor = Convert.ToInt64(binario, 2);
+				hex = valor.ToString("X").PadLeft(8, '0');
 			}
 			catch (Exception)
 			{
@@ -103,9 +103,8 @@ namespace EnsambladoTag
 				if (Strings.Len(dato) > 0)
 				{
 					byte b = 0;
-					int num = 1;
-					int num2 = Strings.Len(dato);
-					for (int i = num; i <= num2; i++)
+					int largo = Strings.Len(dato);
+					for (int i = 1; i <= largo; i++)
 					{
 						b = (byte)(b ^ Strings.Asc(Strings.Mid(dato, i, 1)));
 					}
