@@ -142,61 +142,61 @@ namespace EnsambladoTag
 		{
 			try
 			{
-				string text = Strings.Mid(peLectura, 3, 8);
-				string text2 = Strings.Mid(peLectura, 11, 8);
-				long num = long.Parse(text, NumberStyles.HexNumber);
-				long num2 = long.Parse(text2, NumberStyles.HexNumber);
-				string text3 = Convert.ToString(num, 2).PadLeft(32, '0');
-				string text4 = Convert.ToString(num2, 2).PadLeft(32, '0');
+				string hexAlto = Strings.Mid(peLectura, 3, 8);
+				string hexBajo = Strings.Mid(peLectura, 11, 8);
+				long alto = long.Parse(hexAlto, NumberStyles.HexNumber);
+				long bajo = long.Parse(hexBajo, NumberStyles.HexNumber);
+				string bitsAlto = Convert.ToString(alto, 2).PadLeft(32, '0');
+				string bitsBajo = Convert.ToString(bajo, 2).PadLeft(32, '0');
 				// The two 32-bit halves joined give 64 bits: day 5, month 4, year 7, registration
 				// month 14, activation days 7, registration day 10, hour 5, minute 6, second 6.
-				string text5 = text3 + text4;
-				string parString = Strings.Mid(text5, 1, 5);
-				string parString2 = Strings.Mid(text5, 6, 4);
-				string parString3 = Strings.Mid(text5, 10, 7);
+				string bits = bitsAlto + bitsBajo;
+				string bitsDia = Strings.Mid(bits, 1, 5);
+				string bitsMes = Strings.Mid(bits, 6, 4);
+				string bitsAño = Strings.Mid(bits, 10, 7);
 				// This slice, bits 17 to 30, is the registration month alone; the activation days
 				// start at bit 31.
-				string text6 = Strings.Mid(text5, 17, 14);
-				string text7 = Strings.Mid(text5, 31, 7);
-				string text8 = Strings.Mid(text5, 38, 10);
-				string parString4 = Strings.Mid(text5, 48, 5);
-				string parString5 = Strings.Mid(text5, 53, 6);
-				string parString6 = Strings.Mid(text5, 59, 6);
+				string bitsMesAlta = Strings.Mid(bits, 17, 14);
+				string bitsDiasActivacion = Strings.Mid(bits, 31, 7);
+				string bitsDiaAlta = Strings.Mid(bits, 38, 10);
+				string bitsHora = Strings.Mid(bits, 48, 5);
+				string bitsMinuto = Strings.Mid(bits, 53, 6);
+				string bitsSegundo = Strings.Mid(bits, 59, 6);
 				checked
 				{
-					_fecha = new System.DateTime((int)(2000 + BinADec(parString3)), (int)BinADec(parString2), (int)BinADec(parString)).Date;
-					_mesAlta = BinADec(text6);
-					_diasActivacion = Conversions.ToString(BinADec(text7));
-					_diaAlta = (int)BinADec(text8);
+					_fecha = new System.DateTime((int)(2000 + BinADec(bitsAño)), (int)BinADec(bitsMes), (int)BinADec(bitsDia)).Date;
+					_mesAlta = BinADec(bitsMesAlta);
+					_diasActivacion = Conversions.ToString(BinADec(bitsDiasActivacion));
+					_diaAlta = (int)BinADec(bitsDiaAlta);
 					// The date 2001-01-01 only carries the time, and the constructor throws when
 					// the hour exceeds 23 or a minute or second exceeds 59.
-					DateTime dateTime = new System.DateTime(2001, 1, 1, (int)BinADec(parString4), (int)BinADec(parString5), (int)BinADec(parString6));
+					DateTime dateTime = new System.DateTime(2001, 1, 1, (int)BinADec(bitsHora), (int)BinADec(bitsMinuto), (int)BinADec(bitsSegundo));
 					_hora = dateTime.Hour.ToString().PadLeft(2, '0') + ":" + dateTime.Minute.ToString().PadLeft(2, '0') + ":" + dateTime.Second.ToString().PadLeft(2, '0');
-					string text9 = string.Empty;
-					string text10 = string.Empty;
-					string text11 = string.Empty;
+					string resultado = string.Empty;
+					string año = string.Empty;
+					string mes = string.Empty;
 					// The first two decimal digits of the registration month value are read as the
 					// year and the rest as the month, so 2403 means month 3 of 2024; a value under
 					// 10 makes Substring throw.
-					text10 = _mesAlta.ToString().Substring(0, 2);
-					text11 = _mesAlta.ToString().Substring(2, _mesAlta.ToString().Length - 2);
+					año = _mesAlta.ToString().Substring(0, 2);
+					mes = _mesAlta.ToString().Substring(2, _mesAlta.ToString().Length - 2);
 					if (tipoCadenaRetorno == "cadenaCompleta")
 					{
-						text9 = "vigencia: " + Conversions.ToString(_fecha) + Strings.Space(3) + _hora + Strings.Space(1) + " Alta: Dia :" + _diaAlta.ToString() + " Mes: " + text11.ToString() + " Año :" + text10.ToString() + "\r\n dias para Activación: " + _diasActivacion;
+						resultado = "vigencia: " + Conversions.ToString(_fecha) + Strings.Space(3) + _hora + Strings.Space(1) + " Alta: Dia :" + _diaAlta.ToString() + " Mes: " + mes.ToString() + " Año :" + año.ToString() + "\r\n dias para Activación: " + _diasActivacion;
 					}
 					else if (tipoCadenaRetorno == "fecha")
 					{
-						text9 = _fecha.Date.ToString("yyyy-MM-dd") + Strings.Space(1) + _hora.ToString().Trim();
+						resultado = _fecha.Date.ToString("yyyy-MM-dd") + Strings.Space(1) + _hora.ToString().Trim();
 					}
 					else if (tipoCadenaRetorno == "diasActivacion")
 					{
-						text9 = _diasActivacion.ToString();
+						resultado = _diasActivacion.ToString();
 					}
 					else if (tipoCadenaRetorno == "diaAlta")
 					{
-						text9 = "20" + text10.ToString() + "-" + text11.ToString().PadLeft(2, '0') + "-" + _diaAlta.ToString().PadLeft(2, '0');
+						resultado = "20" + año.ToString() + "-" + mes.ToString().PadLeft(2, '0') + "-" + _diaAlta.ToString().PadLeft(2, '0');
 					}
-					return text9;
+					return resultado;
 				}
 			}
 			catch (Exception)
@@ -207,11 +207,11 @@ namespace EnsambladoTag
 
 		public string Encriptar()
 		{
-			string text = string.Empty;
-			string text2 = string.Empty;
-			string text3 = string.Empty;
-			string text15;
-			string text16;
+			string bitsAño = string.Empty;
+			string bitsMes = string.Empty;
+			string bitsDia = string.Empty;
+			string hexAlto;
+			string hexBajo;
 			checked
 			{
 				try
@@ -222,43 +222,43 @@ namespace EnsambladoTag
 					}
 					// Only the last two digits of the year are kept, in 7 bits, so 2025 becomes 25
 					// and decoding adds 2000 back.
-					text = DecABin(Conversions.ToLong(Strings.Mid(_fecha.Year.ToString(), 3, 2)), 7);
-					text2 = DecABin(_fecha.Month, 4);
-					text3 = DecABin(_fecha.Day, 5);
+					bitsAño = DecABin(Conversions.ToLong(Strings.Mid(_fecha.Year.ToString(), 3, 2)), 7);
+					bitsMes = DecABin(_fecha.Month, 4);
+					bitsDia = DecABin(_fecha.Day, 5);
 					if (Strings.Len(_hora) != 8)
 					{
 						return "Formato incorrecto en hora";
 					}
-					string text6 = DecABin(Conversions.ToInteger(Strings.Mid(_hora, 1, 2)), 5);
-					string text7 = DecABin(Conversions.ToInteger(Strings.Mid(_hora, 4, 2)), 6);
-					string text8 = DecABin(Conversions.ToInteger(Strings.Mid(_hora, 7, 2)), 6);
+					string bitsHora = DecABin(Conversions.ToInteger(Strings.Mid(_hora, 1, 2)), 5);
+					string bitsMinuto = DecABin(Conversions.ToInteger(Strings.Mid(_hora, 4, 2)), 6);
+					string bitsSegundo = DecABin(Conversions.ToInteger(Strings.Mid(_hora, 7, 2)), 6);
 					if (Conversions.ToInteger(Strings.Mid(_hora, 1, 2)) > 23 || Conversions.ToInteger(Strings.Mid(_hora, 4, 2)) > 59 || Conversions.ToInteger(Strings.Mid(_hora, 7, 2)) > 59)
 					{
 						return "Formato incorrecto en hora";
 					}
 					// Fourteen bits hold up to 16383; the year-then-month value 2403 fits.
-					string text9 = DecABin(_mesAlta, 14);
+					string bitsMesAlta = DecABin(_mesAlta, 14);
 					// Seven bits hold at most 127, so any larger value is refused.
 					if (Conversions.ToInteger(_diasActivacion) > 127)
 					{
 						return "El número de dias de activación de vigencia no puede ser mayor a 15";
 					}
-					string text10 = DecABin(Conversions.ToInteger(_diasActivacion), 7);
+					string bitsDiasActivacion = DecABin(Conversions.ToInteger(_diasActivacion), 7);
 					// Ten bits hold up to 1023, so every value accepted here fits.
 					if (_diaAlta > 1000)
 					{
 						return "La fecha de alta no es correcto.";
 					}
-					string text11 = DecABin(_diaAlta, 10);
+					string bitsDiaAlta = DecABin(_diaAlta, 10);
 					// The order here must match the slices in DesEncriptar; the seconds end at bit
 					// 64.
-					string text12 = text3 + text2 + text + text9 + text10 + text11 + text6 + text7 + text8;
-					string text13 = Strings.Mid(text12, 1, 32);
-					string text14 = Strings.Mid(text12, 33, 32);
-					long num = Convert.ToInt64(text13, 2);
-					long num2 = Convert.ToInt64(text14, 2);
-					text15 = num.ToString("X").PadLeft(8, '0');
-					text16 = num2.ToString("X").PadLeft(8, '0');
+					string bits = bitsDia + bitsMes + bitsAño + bitsMesAlta + bitsDiasActivacion + bitsDiaAlta + bitsHora + bitsMinuto + bitsSegundo;
+					string bitsAlto = Strings.Mid(bits, 1, 32);
+					string bitsBajo = Strings.Mid(bits, 33, 32);
+					long alto = Convert.ToInt64(bitsAlto, 2);
+					long bajo = Convert.ToInt64(bitsBajo, 2);
+					hexAlto = alto.ToString("X").PadLeft(8, '0');
+					hexBajo = bajo.ToString("X").PadLeft(8, '0');
 				}
 				catch (Exception)
 				{
@@ -266,7 +266,7 @@ namespace EnsambladoTag
 				}
 			}
 			// Output is "TK", 16 hex digits and a two-digit checksum, 20 characters in all.
-			vId = "TK" + text15 + text16;
+			vId = "TK" + hexAlto + hexBajo;
 			vId += CalcChkSum(vId);
 			return vId;
 		}
@@ -278,9 +278,8 @@ namespace EnsambladoTag
 				if (Strings.Len(dato) > 0)
 				{
 					byte b = 0;
-					int num = 1;
-					int num2 = Strings.Len(dato);
-					for (int i = num; i <= num2; i++)
+					int largo = Strings.Len(dato);
+					for (int i = 1; i <= largo; i++)
 					{
 						b = (byte)(b ^ Strings.Asc(Strings.Mid(dato, i, 1)));
 					}
