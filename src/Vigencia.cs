@@ -8,7 +8,7 @@ namespace EnsambladoTag
 	{
 		private long _mesAlta;
 
-		private System.DateTime _fecha;
+		private DateTime _fecha;
 
 		private string _hora;
 
@@ -41,7 +41,7 @@ namespace EnsambladoTag
 			vId = "";
 		}
 
-		public System.DateTime Fecha
+		public DateTime Fecha
 		{
 			get
 			{
@@ -164,13 +164,13 @@ namespace EnsambladoTag
 				string bitsSegundo = Strings.Mid(bits, 59, 6);
 				checked
 				{
-					_fecha = new System.DateTime((int)(2000 + BinADec(bitsAño)), (int)BinADec(bitsMes), (int)BinADec(bitsDia)).Date;
+					_fecha = new DateTime((int)(2000 + BinADec(bitsAño)), (int)BinADec(bitsMes), (int)BinADec(bitsDia)).Date;
 					_mesAlta = BinADec(bitsMesAlta);
 					_diasActivacion = Conversions.ToString(BinADec(bitsDiasActivacion));
 					_diaAlta = (int)BinADec(bitsDiaAlta);
 					// The date 2001-01-01 only carries the time, and the constructor throws when
 					// the hour exceeds 23 or a minute or second exceeds 59.
-					DateTime dateTime = new System.DateTime(2001, 1, 1, (int)BinADec(bitsHora), (int)BinADec(bitsMinuto), (int)BinADec(bitsSegundo));
+					DateTime dateTime = new DateTime(2001, 1, 1, (int)BinADec(bitsHora), (int)BinADec(bitsMinuto), (int)BinADec(bitsSegundo));
 					_hora = dateTime.Hour.ToString().PadLeft(2, '0') + ":" + dateTime.Minute.ToString().PadLeft(2, '0') + ":" + dateTime.Second.ToString().PadLeft(2, '0');
 					string resultado = string.Empty;
 					string año = string.Empty;
@@ -182,19 +182,19 @@ namespace EnsambladoTag
 					mes = _mesAlta.ToString().Substring(2, _mesAlta.ToString().Length - 2);
 					if (tipoCadenaRetorno == "cadenaCompleta")
 					{
-						resultado = "vigencia: " + Conversions.ToString(_fecha) + Strings.Space(3) + _hora + Strings.Space(1) + " Alta: Dia :" + _diaAlta.ToString() + " Mes: " + mes.ToString() + " Año :" + año.ToString() + "\r\n dias para Activación: " + _diasActivacion;
+						resultado = "vigencia: " + Conversions.ToString(_fecha) + Strings.Space(3) + _hora + Strings.Space(1) + " Alta: Dia :" + _diaAlta.ToString() + " Mes: " + mes + " Año :" + año + "\r\n dias para Activación: " + _diasActivacion;
 					}
 					else if (tipoCadenaRetorno == "fecha")
 					{
-						resultado = _fecha.Date.ToString("yyyy-MM-dd") + Strings.Space(1) + _hora.ToString().Trim();
+						resultado = _fecha.Date.ToString("yyyy-MM-dd") + Strings.Space(1) + _hora.Trim();
 					}
 					else if (tipoCadenaRetorno == "diasActivacion")
 					{
-						resultado = _diasActivacion.ToString();
+						resultado = _diasActivacion;
 					}
 					else if (tipoCadenaRetorno == "diaAlta")
 					{
-						resultado = "20" + año.ToString() + "-" + mes.ToString().PadLeft(2, '0') + "-" + _diaAlta.ToString().PadLeft(2, '0');
+						resultado = "20" + año + "-" + mes.PadLeft(2, '0') + "-" + _diaAlta.ToString().PadLeft(2, '0');
 					}
 					return resultado;
 				}
@@ -216,7 +216,7 @@ namespace EnsambladoTag
 			{
 				try
 				{
-					if (System.DateTime.Compare(System.DateTime.Parse(Conversions.ToString(_fecha)).Date, DateAndTime.DateSerial(2099, 12, 31)) > 0)
+					if (DateTime.Compare(DateTime.Parse(Conversions.ToString(_fecha)).Date, DateAndTime.DateSerial(2099, 12, 31)) > 0)
 					{
 						return "El año no puede ser mayor al 2099";
 					}
